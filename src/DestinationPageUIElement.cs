@@ -241,13 +241,15 @@ namespace Sage.CRE.PJMoveJobsForms
             {
                 // Reading the access control list acts as a probe of the folder.
                 // DirectoryNotFoundException is let through so that the create prompt below can
-                // handle a missing folder. Any other failure is reported as missing access rights.
+                // handle a missing folder, and PlatformNotSupportedException where the list can't
+                // be read (the rights check below still runs). Any other failure is reported as
+                // missing access rights.
                 dataFolderPath.GetAccessControl();
             }
             catch( Exception accEx )
             {
-                // a missing folder is handled below, any other failure is an access problem
-                if( !(accEx is DirectoryNotFoundException) )
+                // a missing folder or an unreadable list is handled below, any other failure is an access problem
+                if( !(accEx is DirectoryNotFoundException || accEx is PlatformNotSupportedException) )
                 {
                     // error out to the user here
                     string msg = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement07 ),

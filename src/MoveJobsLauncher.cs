@@ -60,7 +60,7 @@ namespace Sage.CRE.PJMoveJobsForms
                 Sage.ApplicationServices.UI.IArchiveWizard archiveWizard = new Sage.Windows.Forms.CRE.ArchiveWizard();
                 archiveWizard.XML = builtXML.InnerXml;
 
-                Sage.Business.CRE.FormattingService formattingService = new Sage.Business.CRE.FormattingService();
+                Sage.Business.CRE.FormattingService.FormattingService formattingService = new Sage.Business.CRE.FormattingService.FormattingService();
                 ((Sage.ApplicationServices.UI.ITSModalDialog)archiveWizard).Text = formattingService.ReplaceDescriptions("Move [16IP]");
 
                 archiveWizard.SetClientSize(792, 510);

@@ -1,0 +1,122 @@
+using System.Resources;
+
+namespace Sage.CRE.PJMoveJobsBusiness
+{
+    /// <summary>
+    /// Gives the wizard's texts from the resources beside this class (StringRetriever.resx), by
+    /// name.
+    /// </summary>
+    public class StringRetriever
+    {
+        private static readonly ResourceManager _resources = new ResourceManager(typeof(StringRetriever));
+
+        public string GetString(ResourceName name)
+        {
+            return _resources.GetString(name.ToString());
+        }
+
+        public enum ResourceName
+        {
+            ActiveStatusCell,
+            AddInTitle,
+            ClosedStatusCell,
+            ControlFile_Info_Page_Create_Description,
+            ControlFile_Info_Page_Description,
+            ControlFile_Info_Page_Update_Description,
+            DescriptionGridHeader,
+            DestinationPageUIElement01,
+            DestinationPageUIElement02,
+            DestinationPageUIElement03,
+            DestinationPageUIElement04,
+            DestinationPageUIElement05,
+            DestinationPageUIElement06,
+            DestinationPageUIElement07,
+            DestinationPageUIElement08,
+            DestinationPageUIElement09,
+            DestinationPageUIElement10,
+            DestinationPageUIElement11,
+            DestinationPageUIElement12,
+            DestinationPageUIElement13,
+            DestinationPageUIElement14,
+            DestinationPageUIElement15,
+            DestinationPageUIElement16,
+            DestinationPageUIElement17,
+            DestinationPageUIElement18,
+            DestinationPageUIElement19,
+            DestinationPageUIElement20,
+            DestinationPageUIElement21,
+            DestinationPageUIElement22,
+            DestinationPageUIElement23,
+            DestinationPageUIElement24,
+            DestinationPageUIElement25,
+            DestinationPageUIElement26,
+            DestinationPageUIElement27,
+            DestinationPageUIElement28,
+            DestinationPageUIElement29,
+            DestinationPageUIElement30,
+            DestinationPageUIElement33,
+            DestinationPageUIElement34,
+            DestinationPageUIElement35,
+            DestinationPageUIElement36,
+            DestinationPageUIElement37,
+            DestinationPageUIElement41,
+            DestinationPageUIElement42,
+            DestinationPageUIElement43,
+            DestinationPageUIElement44,
+            DestinationPageUIElement45,
+            DestinationPageUIElement46,
+            DestinationPageUIElement47,
+            EndDateGridHeader,
+            FutureStatusCell,
+            JobSelectionNoJobsSelected,
+            JobSelectionNoJobsSelectedHeader,
+            JobSelectionPageDescriptionLabel,
+            JobsGridHeader,
+            LogTaskName,
+            MoveGridHeader,
+            MoveJobsFormLogErrorParsing,
+            NoJobsOfTypeTextBox,
+            Notify_PJFilesAccessbility_Title,
+            ParsingLabel,
+            PreProcessing_CustomFieldExceptionMsg,
+            PreProcessing_CustomFieldExceptionTitle,
+            PreProcessing_CustomLogExceptionMsg,
+            PreProcessing_CustomLogExceptionTitle,
+            PreProcessing_Description,
+            PreProcessing_DestinationFolderIncorrect,
+            PreProcessing_DestinationFolderIncorrectMsg,
+            PreProcessing_ProgressString,
+            PreProcessing_WaitMessage,
+            PreProcessing_progressImageString,
+            SourcePageUIElement11,
+            SourcePageUIElement12,
+            StartDateGridHeader,
+            StartingPage_AB_Check_Warning_Text,
+            StartingPage_AB_Check_Warning_Text_Title,
+            StatusGridHeader,
+            TypeGridHeader,
+            resJournalCriteriaDescription,
+            resPageBackupQuestion,
+            resPageBackupRecommendation,
+            resPageProcessingQuestion,
+            resPageProcessingRecommendation,
+            resPageStepsIntroduction,
+            resPageTitle,
+            resPageUsersOutQuestion,
+            resPageUsersOutRecommendation,
+            resProjectJobNumberLabel,
+            resReviewPageActualEndDateLabel,
+            resReviewPageActualStartDateLabel,
+            resReviewPageDescriptionLabel,
+            resReviewPageStatusActual,
+            resReviewPageStatusClosed,
+            resReviewPageStatusLabel,
+            resReviewPageStatusPOLink,
+            resReviewPageTypeLabel,
+            resReviewPageWarnMessage,
+            resReviewPageWarnTitle,
+            resWarningPageMoveJobsLoseDataCaution,
+            resWarningPageMoveJobsLoseDataTitle
+        }
+    }
+}
