@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -99,19 +100,39 @@ namespace PJMoveJobs.Tests
 
     public static class Ui
     {
-        /// <summary>Runs a test's UI on a thread of its own with a Windows Forms context, as the host's UI thread is.</summary>
-        public static void Run(Action action)
+        private static readonly BlockingCollection<Action> _work = new BlockingCollection<Action>();
+
+        /// <summary>
+        /// One UI thread with a Windows Forms context serves every test, as the host's UI thread
+        /// serves the wizard (Mono marshals worker completions to the first such thread).
+        /// </summary>
+        static Ui()
         {
-            Exception failure = null;
             Thread thread = new Thread(() =>
             {
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                try { action(); }
-                catch (Exception ex) { failure = ex; }
-            });
+                foreach (Action action in _work.GetConsumingEnumerable())
+                {
+                    action();
+                }
+            }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            thread.Join();
+        }
+
+        public static void Run(Action action)
+        {
+            Exception failure = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                _work.Add(() =>
+                {
+                    try { action(); }
+                    catch (Exception ex) { failure = ex; }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
             if (failure != null)
             {
                 throw new Exception("UI thread failed: " + failure.Message, failure);
