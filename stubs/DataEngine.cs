@@ -58,7 +58,7 @@ namespace Sage.Data.CRE
         }
 
         /// <summary>An empty file or one that starts with the SQLite header.</summary>
-        public static bool IsDataFile(string path)
+        private static bool IsDataFile(string path)
         {
             byte[] header = new byte[16];
             using (FileStream stream = File.OpenRead(path))

@@ -154,7 +154,7 @@ namespace Sage.Logging
 {
     public enum LogType { File, Diagnostic }
 
-    public enum LogSeverity { Information, Warning, Error }
+    public enum LogSeverity { Error }
 
     /// <summary>An entry that Create appends to the log file (LOG_FILE, else PJMoveJobs.log in the temp folder).</summary>
     public class LogEntry
@@ -165,7 +165,7 @@ namespace Sage.Logging
         public string Message { get; set; }
         public string Details { get; set; }
 
-        public static string LogFilePath
+        private static string LogFilePath
         {
             get { return Environment.GetEnvironmentVariable("LOG_FILE") ?? Path.Combine(Path.GetTempPath(), "PJMoveJobs.log"); }
         }

@@ -61,8 +61,6 @@ namespace Sage.Windows.Forms
     {
         private readonly Sage.AOF.WorkingSet _workingSet;
 
-        public UIElementsBase() { }
-
         public UIElementsBase(object workingSet)
         {
             _workingSet = (Sage.AOF.WorkingSet)workingSet;
@@ -130,7 +128,6 @@ namespace Sage.Windows.Forms.CRE
         string CriteriaDescription { get; }
         System.Data.DataView CriteriaSummaryGridData(out string gridLabel, out NameValueCollection columns);
         string DataType { get; }
-        bool DisplayConfirmationOption { get; }
         int NumberOfEntities { get; }
         int RecommendedMax { get; }
         bool Validate(object workingSetObject);
