@@ -271,7 +271,7 @@ namespace Sage.CRE.PJMoveJobsForms
         }
 
         #region Events
-        private void jobSelectionDataGridCellClicked(object sender, DataGridViewCellEventArgs e)
+        private void jobSelectionDataGridCellClicked(object sender, DataGridViewCellMouseEventArgs e)
         {
             // since there is only one cell in the header, we simply check that the header is clicked; we are not looking for a particular cell value
             if ((-1 == e.RowIndex) && (e.ColumnIndex == _jobSelectionDataGrid.Columns[_moveColumnName].Index))
@@ -588,7 +588,7 @@ namespace Sage.CRE.PJMoveJobsForms
             this._jobSelectionDataGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this._jobSelectionDataGrid.Size = new System.Drawing.Size(704, 290);
             this._jobSelectionDataGrid.TabIndex = 0;
-            this._jobSelectionDataGrid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.jobSelectionDataGridCellClicked);
+            this._jobSelectionDataGrid.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.jobSelectionDataGridCellClicked);
             // 
             // _selectLabel
             // 

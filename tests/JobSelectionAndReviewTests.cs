@@ -63,6 +63,28 @@ namespace PJMoveJobs.Tests
         }
 
         [Fact]
+        public void ClickingTheMoveHeaderPutsTheTickedJobsFirstThenLast()
+        {
+            WithLoadedPage(new Move(), (page, grid) =>
+            {
+                Click(page, "Closed");
+                grid.Rows[2].Cells[MoveColumn].Value = true;
+                Action clickHeader = () => typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(grid.Columns[MoveColumn].Index, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+
+                clickHeader();
+                Assert.Equal("True,True,True,False,False,False", Column(grid, MoveColumn));
+                Assert.Equal(SortOrder.Descending, grid.Columns[MoveColumn].HeaderCell.SortGlyphDirection);
+                string order = Column(grid, "JobNum");
+                grid.Rows[4].Cells[MoveColumn].Value = true;
+                Assert.Equal(order, Column(grid, "JobNum"));
+
+                clickHeader();
+                Assert.Equal("False,False,True,True,True,True", Column(grid, MoveColumn));
+            });
+        }
+
+        [Fact]
         public void TheLinksTickAllClosedOrNone()
         {
             WithLoadedPage(new Move(), (page, grid) =>
