@@ -107,6 +107,22 @@ namespace PJMoveJobs.Tests
         }
 
         [Fact]
+        public void ASourceWithoutAnOptionalFileIsPreparedWithoutIt()
+        {
+            Move move = new Move();
+            File.Delete(Path.Combine(move.Source, "FieldReports.PJF"));
+            Ui.Run(() => move.Start());
+            Directory.CreateDirectory(move.Destination);
+            move.MoveData.DestinationFolderPath = move.Destination;
+            string title, text;
+
+            Assert.True(Preprocess(move, out title, out text), text);
+
+            Assert.False(File.Exists(Path.Combine(move.Destination, "FieldReports.PJF")));
+            Assert.True(File.Exists(Path.Combine(move.Destination, "log.PJL")));
+        }
+
+        [Fact]
         public void RunningAgainAddsNothingTwice()
         {
             Move move = new Move();

@@ -108,18 +108,14 @@ namespace Sage.CRE.PJMoveJobsBusiness
         }
 
         /// <summary>
-        /// Puts the five PJ files on the opener's list and checks them: as required files, or as
-        /// optional ones, of which a missing file is fine.
+        /// Puts the five PJ files on the opener's list and checks them as optional ones, of which
+        /// a missing file is fine. No caller asks for required files.
         /// </summary>
         public static bool AreMoveJobsFilesAccessible(WorkingSet ws, ref PervasiveFileOpener fileOpener, bool requireFiles)
         {
             foreach (string file in _pjFiles)
             {
                 fileOpener.AddDataFileToFileList(file);
-            }
-            if (requireFiles)
-            {
-                return fileOpener.EnsureFileListAccessibility();
             }
             return fileOpener.EnsureOptionalFileListAccessibility() || fileOpener.GetStatus == PervasiveFileOpenerStatus.MissingOptionalFile;
         }
@@ -262,7 +258,7 @@ namespace Sage.CRE.PJMoveJobsBusiness
             }
 
             PervasiveFileOpener fileOpener = new PervasiveFileOpener(destinationFolderPath, moveData.UserName, moveData.Password, false);
-            if (!AreMoveJobsFilesAccessible(ws, ref fileOpener, true))
+            if (!AreMoveJobsFilesAccessible(ws, ref fileOpener, false))
             {
                 MoveJobsPJFilesAccessibilityException fileEx = new MoveJobsPJFilesAccessibilityException(fileOpener.GetError);
                 fileEx.Data["ErrorTitle"] = fileOpener.GetErrorTitle;
