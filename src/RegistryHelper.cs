@@ -11,8 +11,8 @@ namespace Sage.CRE.PJMoveJobsForms
         #region Simple properties for getting/setting the last used values for the open data folder
 
         /// <summary>
-        /// These getters always return empty and the setters store nothing. The key constants below
-        /// are not read.
+        /// Each getter reads its value under the current user's key below, and returns empty
+        /// where the key or the value is missing; each setter writes it, creating the key.
         /// </summary>
         public static string LastUsedSourceDataFolderPath
         {
@@ -20,10 +20,21 @@ namespace Sage.CRE.PJMoveJobsForms
             {
                 string folderPath = string.Empty;
 
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_sMoveJobsTesterKey))
+                {
+                    if (key != null)
+                    {
+                        folderPath = (string)key.GetValue(_sSourceDataFolderPathKey, string.Empty);
+                    }
+                }
                 return folderPath;
             }
             set
             {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_sMoveJobsTesterKey))
+                {
+                    key.SetValue(_sSourceDataFolderPathKey, value);
+                }
             }
         }
 
@@ -33,10 +44,21 @@ namespace Sage.CRE.PJMoveJobsForms
             {
                 string folderPath = string.Empty;
 
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_sMoveJobsTesterKey))
+                {
+                    if (key != null)
+                    {
+                        folderPath = (string)key.GetValue(_sDestinationDataFolderPathKey, string.Empty);
+                    }
+                }
                 return folderPath;
             }
             set
             {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_sMoveJobsTesterKey))
+                {
+                    key.SetValue(_sDestinationDataFolderPathKey, value);
+                }
             }
         }
      
@@ -50,10 +72,21 @@ namespace Sage.CRE.PJMoveJobsForms
             {
                 string folderPath = string.Empty;
 
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_sMoveJobsTesterKey))
+                {
+                    if (key != null)
+                    {
+                        folderPath = (string)key.GetValue(_sLogFolderPathKey, string.Empty);
+                    }
+                }
                 return folderPath;
             }
             set
             {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_sMoveJobsTesterKey))
+                {
+                    key.SetValue(_sLogFolderPathKey, value);
+                }
             }
         }
 

@@ -93,8 +93,8 @@ namespace Sage.CRE.PJMoveJobsForms
 						{
 							string strLogFolderPath = RegistryHelper.LastUsedLogFolderPath;
 
-							// LastUsedLogFolderPath always returns empty here, so the printouts
-							// location is what is used. The folder is joined by plain
+							// When no log folder is stored, the printouts location is used.
+							// The folder is joined by plain
 							// concatenation, so it must already end in a separator.
 							if( strLogFolderPath.Equals( String.Empty ) )
 							{

@@ -11,8 +11,12 @@ using Xunit;
 
 namespace PJMoveJobs.Tests
 {
-    public class LauncherTests
+    public class LauncherTests : IDisposable
     {
+        private readonly StoredValues _stored = new StoredValues();
+
+        public void Dispose() { _stored.Dispose(); }
+
         private class Board : IMessageBoard
         {
             public readonly List<string> Posted = new List<string>();

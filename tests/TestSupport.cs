@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Mono.Data.Sqlite;
 using Sage.AOF;
 using Sage.CRE.PJMoveJobsBusiness;
@@ -215,5 +216,41 @@ namespace PJMoveJobs.Tests
         public string Single { get { return Assert.Single(Shown); } }
 
         public void Dispose() { _timer.Dispose(); }
+    }
+
+    /// <summary>
+    /// Keeps the values stored under the wizard's registry key as a test found them: disposing
+    /// puts them back and removes any that were not there.
+    /// </summary>
+    public sealed class StoredValues : IDisposable
+    {
+        private static readonly string Key = (string)typeof(RegistryHelper).GetField("_sMoveJobsTesterKey", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        private readonly Dictionary<string, object> _found = new Dictionary<string, object>();
+
+        public StoredValues()
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Key))
+            {
+                foreach (string name in key == null ? new string[0] : key.GetValueNames())
+                {
+                    _found[name] = key.GetValue(name);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Key))
+            {
+                foreach (string name in key.GetValueNames())
+                {
+                    key.DeleteValue(name);
+                }
+                foreach (KeyValuePair<string, object> value in _found)
+                {
+                    key.SetValue(value.Key, value.Value);
+                }
+            }
+        }
     }
 }

@@ -51,10 +51,27 @@ namespace PJMoveJobs.Tests
 
             Assert.Equal(TodaysJournal(move) + " 2.pdf", move.Journal.FilePath);
         }
+
+        [Fact]
+        public void AStoredLogFolderIsTheJournalsFolder()
+        {
+            Move move = new Move();
+            using (new StoredValues())
+            {
+                RegistryHelper.LastUsedLogFolderPath = move.Source + Path.DirectorySeparatorChar;
+                Ui.Run(() => move.Start());
+            }
+
+            Assert.Equal(Path.Combine(move.Source, "PJ Move Jobs " + DateTime.Today.ToString("MM-dd-yyyy") + ".pdf"), move.Journal.FilePath);
+        }
     }
 
-    public class DestinationPageTests
+    public class DestinationPageTests : IDisposable
     {
+        private readonly StoredValues _stored = new StoredValues();
+
+        public void Dispose() { _stored.Dispose(); }
+
         private static string Validate(Move move, string text, DialogResult answer, bool expected)
         {
             string shown = null;
@@ -83,6 +100,25 @@ namespace PJMoveJobs.Tests
             Assert.Equal("Create Folder: The folder " + folder + " does not exist. Do you want to create it?", shown);
             Assert.True(Directory.Exists(folder));
             Assert.Equal(move.Destination, move.MoveData.DestinationFolderPath);
+        }
+
+        [Fact]
+        public void ADestinationThatPassedIsOfferedOnTheNextRunAndARefusedOneIsNotStored()
+        {
+            Move move = new Move();
+            Ui.Run(() => move.Start());
+            move.MakeDestination("Standalone");
+            Validate(move, move.Destination, DialogResult.No, true);
+            Validate(move, move.Source, DialogResult.No, false);
+
+            Move next = new Move();
+            Ui.Run(() =>
+            {
+                next.Start();
+                DestinationPageUIElement page = new DestinationPageUIElement(next.WorkingSet);
+                page.OnOneTimePreActivate();
+                Assert.Equal(move.Destination, Ui.Field<TextBox>(page, "_destinationFolderTextbox").Text);
+            });
         }
 
         [Theory]
