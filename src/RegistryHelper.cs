@@ -11,30 +11,20 @@ namespace Sage.CRE.PJMoveJobsForms
         #region Simple properties for getting/setting the last used values for the open data folder
 
         /// <summary>
-        /// Each getter reads its value under the current user's key below, and returns empty
-        /// where the key or the value is missing; each setter writes it, creating the key.
+        /// Each getter reads its value under the current user's key below, and each setter writes
+        /// it (ReadValue, WriteValue).
         /// </summary>
         public static string LastUsedSourceDataFolderPath
         {
             get
             {
-                string folderPath = string.Empty;
+                string folderPath = ReadValue(_sSourceDataFolderPathKey);
 
-                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_sMoveJobsTesterKey))
-                {
-                    if (key != null)
-                    {
-                        folderPath = (string)key.GetValue(_sSourceDataFolderPathKey, string.Empty);
-                    }
-                }
                 return folderPath;
             }
             set
             {
-                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_sMoveJobsTesterKey))
-                {
-                    key.SetValue(_sSourceDataFolderPathKey, value);
-                }
+                WriteValue(_sSourceDataFolderPathKey, value);
             }
         }
 
@@ -42,23 +32,13 @@ namespace Sage.CRE.PJMoveJobsForms
         {
             get
             {
-                string folderPath = string.Empty;
+                string folderPath = ReadValue(_sDestinationDataFolderPathKey);
 
-                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_sMoveJobsTesterKey))
-                {
-                    if (key != null)
-                    {
-                        folderPath = (string)key.GetValue(_sDestinationDataFolderPathKey, string.Empty);
-                    }
-                }
                 return folderPath;
             }
             set
             {
-                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_sMoveJobsTesterKey))
-                {
-                    key.SetValue(_sDestinationDataFolderPathKey, value);
-                }
+                WriteValue(_sDestinationDataFolderPathKey, value);
             }
         }
      
@@ -70,27 +50,38 @@ namespace Sage.CRE.PJMoveJobsForms
         {
             get
             {
-                string folderPath = string.Empty;
+                string folderPath = ReadValue(_sLogFolderPathKey);
 
-                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_sMoveJobsTesterKey))
-                {
-                    if (key != null)
-                    {
-                        folderPath = (string)key.GetValue(_sLogFolderPathKey, string.Empty);
-                    }
-                }
                 return folderPath;
             }
             set
             {
-                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_sMoveJobsTesterKey))
-                {
-                    key.SetValue(_sLogFolderPathKey, value);
-                }
+                WriteValue(_sLogFolderPathKey, value);
             }
         }
 
         #endregion
+
+        /// <summary>
+        /// Reads a value under the current user's key below; empty where the key or the value is
+        /// missing.
+        /// </summary>
+        private static string ReadValue(string valueName)
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_sMoveJobsTesterKey))
+            {
+                return key == null ? string.Empty : (string)key.GetValue(valueName, string.Empty);
+            }
+        }
+
+        /// <summary>Writes a value under the current user's key below, creating the key.</summary>
+        private static void WriteValue(string valueName, string value)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_sMoveJobsTesterKey))
+            {
+                key.SetValue(valueName, value);
+            }
+        }
 
         private const string _sMoveJobsTesterKey = @"Software\ExampleVendor\Project Management\MoveJobsTester";
         private const string _sSourceDataFolderPathKey = "Source Data Folder Path";

@@ -83,13 +83,20 @@ namespace PJMoveJobs.Tests
             return movedOn;
         }
 
-        [Fact]
-        public void PreparesTheDestinationAndMovesOnByItself()
+        /// <summary>A started move whose destination is an empty folder.</summary>
+        private static Move StartedWithEmptyDestination()
         {
             Move move = new Move();
             Ui.Run(() => move.Start());
             Directory.CreateDirectory(move.Destination);
             move.MoveData.DestinationFolderPath = move.Destination;
+            return move;
+        }
+
+        [Fact]
+        public void PreparesTheDestinationAndMovesOnByItself()
+        {
+            Move move = StartedWithEmptyDestination();
             string title, text;
 
             Assert.True(Preprocess(move, out title, out text));
@@ -109,11 +116,8 @@ namespace PJMoveJobs.Tests
         [Fact]
         public void ASourceWithoutAnOptionalFileIsPreparedWithoutIt()
         {
-            Move move = new Move();
+            Move move = StartedWithEmptyDestination();
             File.Delete(Path.Combine(move.Source, "FieldReports.PJF"));
-            Ui.Run(() => move.Start());
-            Directory.CreateDirectory(move.Destination);
-            move.MoveData.DestinationFolderPath = move.Destination;
             string title, text;
 
             Assert.True(Preprocess(move, out title, out text), text);
@@ -125,10 +129,7 @@ namespace PJMoveJobs.Tests
         [Fact]
         public void RunningAgainAddsNothingTwice()
         {
-            Move move = new Move();
-            Ui.Run(() => move.Start());
-            Directory.CreateDirectory(move.Destination);
-            move.MoveData.DestinationFolderPath = move.Destination;
+            Move move = StartedWithEmptyDestination();
             move.WorkingSet.SetValue("DataFolderDescription", "First");
 
             Utilities.PrepareDestinationFolder(move.WorkingSet);
