@@ -81,6 +81,8 @@ namespace Sage.CRE.PJMoveJobsForms
                 this.textBoxDescription.Enabled = false;
                 this.textBoxName.Text = dataFolderClass.GetCompanyName(pjMoveData.DestinationFolderPath);
                 this.textBoxDescription.Text = dataFolderClass.GetDataFolderDescription(pjMoveData.DestinationFolderPath);
+                // The box now holds this destination's description, not the user's text.
+                destPath = pjMoveData.DestinationFolderPath;
             }
             else
             {

@@ -53,15 +53,16 @@ namespace Sage.CRE.PJMoveJobsForms
 		#region Eventhandlers
 		private void _destinationBrowseBtn_Click(object sender, EventArgs e)
 		{
-            FolderBrowserDialog browseDialog = new FolderBrowserDialog();
-
-            DialogResult result = browseDialog.ShowDialog();
-
-            if (DialogResult.OK == result)
+            using (FolderBrowserDialog browseDialog = new FolderBrowserDialog())
             {
-                // The textbox changes only when the dialog returns OK. Cancelling keeps whatever
-                // was typed.
-                _destinationFolderTextbox.Text = browseDialog.SelectedPath;
+                DialogResult result = browseDialog.ShowDialog();
+
+                if (DialogResult.OK == result)
+                {
+                    // The textbox changes only when the dialog returns OK. Cancelling keeps whatever
+                    // was typed.
+                    _destinationFolderTextbox.Text = browseDialog.SelectedPath;
+                }
             }
 		}
 		

@@ -104,8 +104,13 @@ namespace Sage.CRE.PJMoveJobsForms
         {
             StringRetriever sr = new StringRetriever();
             // The table built in LoadJobTable arrives here on the UI thread, so grid work is
-            // allowed from this point.
-            DataTable tempTable = (DataTable)e.Result;
+            // allowed from this point. A failed query leaves no table: its error takes the place
+            // of the no-jobs message.
+            if (null != e.Error)
+            {
+                _noJobsTextBox.Text = e.Error.Message;
+            }
+            DataTable tempTable = (null != e.Error) ? new DataTable() : (DataTable)e.Result;
 
             // No rows: show the message panel and record _jobsExist as false. OnElementDeactivate
             // then restricts navigation.

@@ -36,50 +36,57 @@ namespace Sage.CRE.PJMoveJobsForms
             CommandProvider.EraseCustomLogTableNamesDictionary();
 
             CRESession session = CRESessionFactory.GetCRESession();            
-            // "rls" is off while the wizard runs and set back to true at the end. An exception
-            // thrown before the end skips the reset.
+            // "rls" is off while the wizard runs and set back to true at the end, also when an
+            // exception ends the launch.
             session.CompanyDataFolderConnection.SetFlag( "rls", false );
 
-            // The wizard is shown only when every required file can be opened. The task-closing
-            // message is still posted after a failure.
-            PervasiveFileOpenerStatus checkFilesAreOpen = OpenFilesWithMsg();            
-
-            if (checkFilesAreOpen == PervasiveFileOpenerStatus.Success)
+            try
             {
-                // Create the Wizard.  Load the XML and display it to create the wizard like this:
-                Assembly assembly = Assembly.GetExecutingAssembly();
-                string resourceName = "Sage.CRE.PJMoveJobsForms.PJMoveJobsWizard.xml";
-                Stream stream = assembly.GetManifestResourceStream(resourceName);
-                XmlTextReader xmlReader = new XmlTextReader(stream);
-                // A null resolver keeps the embedded XML from loading external resources.
-                xmlReader.XmlResolver = null;
+                // The wizard is shown only when every required file can be opened. The task-closing
+                // message is still posted after a failure.
+                PervasiveFileOpenerStatus checkFilesAreOpen = OpenFilesWithMsg();            
 
-                XmlDocument builtXML = new XmlDocument();
-                builtXML.Load(xmlReader);
+                if (checkFilesAreOpen == PervasiveFileOpenerStatus.Success)
+                {
+                    // Create the Wizard.  Load the XML and display it to create the wizard like this:
+                    Assembly assembly = Assembly.GetExecutingAssembly();
+                    string resourceName = "Sage.CRE.PJMoveJobsForms.PJMoveJobsWizard.xml";
+                    Stream stream = assembly.GetManifestResourceStream(resourceName);
+                    XmlTextReader xmlReader = new XmlTextReader(stream);
+                    // A null resolver keeps the embedded XML from loading external resources.
+                    xmlReader.XmlResolver = null;
 
-                Sage.ApplicationServices.UI.IArchiveWizard archiveWizard = new Sage.Windows.Forms.CRE.ArchiveWizard();
-                archiveWizard.XML = builtXML.InnerXml;
+                    XmlDocument builtXML = new XmlDocument();
+                    builtXML.Load(xmlReader);
+                    // Closing the reader closes the resource stream too.
+                    xmlReader.Close();
 
-                Sage.Business.CRE.FormattingService.FormattingService formattingService = new Sage.Business.CRE.FormattingService.FormattingService();
-                ((Sage.ApplicationServices.UI.ITSModalDialog)archiveWizard).Text = formattingService.ReplaceDescriptions("Move [16IP]");
+                    Sage.ApplicationServices.UI.IArchiveWizard archiveWizard = new Sage.Windows.Forms.CRE.ArchiveWizard();
+                    archiveWizard.XML = builtXML.InnerXml;
 
-                archiveWizard.SetClientSize(792, 510);
-                archiveWizard.SetMinimumSize(792, 510);
-				String starterString = Application.ExecutablePath;
-				archiveWizard.SetIconWithIndex(starterString, 0);
+                    Sage.Business.CRE.FormattingService.FormattingService formattingService = new Sage.Business.CRE.FormattingService.FormattingService();
+                    ((Sage.ApplicationServices.UI.ITSModalDialog)archiveWizard).Text = formattingService.ReplaceDescriptions("Move [16IP]");
 
-                ((Sage.ApplicationServices.UI.ITSModalDialog)archiveWizard).ShowDialog(_parentWindowHandle);
+                    archiveWizard.SetClientSize(792, 510);
+                    archiveWizard.SetMinimumSize(792, 510);
+					String starterString = Application.ExecutablePath;
+					archiveWizard.SetIconWithIndex(starterString, 0);
+
+                    ((Sage.ApplicationServices.UI.ITSModalDialog)archiveWizard).ShowDialog(_parentWindowHandle);
+                }
             }
-
-            // Posted whether or not the wizard ran, so the host always learns that the task
-            // closed.
-            if (_messageBoard != null)
+            finally
             {
-                // Post a Task Is Closing Message to the message board.
-                _messageBoard.PostMessage(new MessageTypeDescriptor(_taskClosingMessageId).Xml, null, null);
-            }
+                // Posted whether or not the wizard ran, so the host always learns that the task
+                // closed.
+                if (_messageBoard != null)
+                {
+                    // Post a Task Is Closing Message to the message board.
+                    _messageBoard.PostMessage(new MessageTypeDescriptor(_taskClosingMessageId).Xml, null, null);
+                }
 
-            session.CompanyDataFolderConnection.SetFlag( "rls", true );
+                session.CompanyDataFolderConnection.SetFlag( "rls", true );
+            }
         }
 
         public void SetMessageBoard(IMessageBoard messageBoard)
@@ -201,8 +208,8 @@ namespace Sage.CRE.PJMoveJobsForms
             }
             catch (Exception ex)
             {
-                // Status is still Success if the exception happened before any check changed it,
-                // so the caller may launch anyway.
+                // The files could not be checked, so the caller must not launch.
+                status = PervasiveFileOpenerStatus.CannotOpenFile;
                 DisplayError("The program encountered an exception while opening Move Jobs files.  See the Log Viewer for details.",
                               "Move Jobs Cannot Launch");
                 Sage.Diagnostics.ErrorTrace.WriteLine(this, ex.Message);                

@@ -21,6 +21,8 @@ namespace Sage.CRE.PJMoveJobsForms
         /// the page; OnElementDeactivate refuses Next while it is false.
         /// </summary>
         private bool _preprocessingOK = true;
+        private string _errorText;
+        private string _errorTitle;
 
         private IContainer components;
 
@@ -176,8 +178,8 @@ namespace Sage.CRE.PJMoveJobsForms
         #endregion
 
         /// <summary>
-        /// Runs on the worker thread. Every catch writes to the error label and text box from that
-        /// thread, but the panel holding them stays hidden until PreprocessingFinished runs.
+        /// Runs on the worker thread. Every catch keeps the error text and title, which
+        /// PreprocessingFinished puts in the error label and text box on the UI thread.
         /// </summary>
         private void DoPreprocessing(object sender, DoWorkEventArgs e)
         {
@@ -197,16 +199,16 @@ namespace Sage.CRE.PJMoveJobsForms
                 _preprocessingOK = false;
                 Sage.CRE.PJMoveJobsBusiness.StringRetriever peStringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
 
-                this._preprocessingErrorText.Text = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomFieldExceptionMsg);
-                this._preprocessingErrorTitle.Text = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomFieldExceptionTitle);
+                this._errorText = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomFieldExceptionMsg);
+                this._errorTitle = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomFieldExceptionTitle);
             }   
             catch (Sage.CRE.PJMoveJobsBusiness.MoveJobsCustomLogsException)
             {
                 _preprocessingOK = false;
                 Sage.CRE.PJMoveJobsBusiness.StringRetriever peStringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
 
-                this._preprocessingErrorText.Text = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomLogExceptionMsg);
-                this._preprocessingErrorTitle.Text = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomLogExceptionTitle);
+                this._errorText = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomLogExceptionMsg);
+                this._errorTitle = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomLogExceptionTitle);
             }
             catch (Sage.CRE.PJMoveJobsBusiness.MoveJobsPJFilesAccessibilityException fileEx)
             {
@@ -215,8 +217,8 @@ namespace Sage.CRE.PJMoveJobsForms
 
                 // The exception message is the base text; a non-empty "PreProcessingPageAddition"
                 // entry is appended to it with no separator.
-                this._preprocessingErrorText.Text = fileEx.Message;
-                this._preprocessingErrorTitle.Text = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.Notify_PJFilesAccessbility_Title);
+                this._errorText = fileEx.Message;
+                this._errorTitle = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.Notify_PJFilesAccessbility_Title);
 
                 if (null != fileEx.Data)
                 {
@@ -226,11 +228,11 @@ namespace Sage.CRE.PJMoveJobsForms
                         // duplicate kinds of entry, whichever the enumeration reaches last wins.
                         if ("ErrorTitle" == de.Key.ToString() && String.Empty != de.Value.ToString())
                         {
-                            this._preprocessingErrorTitle.Text = de.Value.ToString();
+                            this._errorTitle = de.Value.ToString();
                         }
                         if ("PreProcessingPageAddition" == de.Key.ToString() && String.Empty != de.Value.ToString())
                         {
-                            this._preprocessingErrorText.Text = this._preprocessingErrorText.Text + de.Value.ToString();
+                            this._errorText = this._errorText + de.Value.ToString();
                         }
                         // Only a non-empty "UnhandledError" entry writes a log entry; the entry
                         // records the whole exception, not the value found under that key.
@@ -252,8 +254,8 @@ namespace Sage.CRE.PJMoveJobsForms
                 _preprocessingOK = false;
                 Sage.CRE.PJMoveJobsBusiness.StringRetriever peStringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
 
-                this._preprocessingErrorText.Text = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_DestinationFolderIncorrect);
-                this._preprocessingErrorTitle.Text = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_DestinationFolderIncorrectMsg);
+                this._errorText = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_DestinationFolderIncorrectMsg);
+                this._errorTitle = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_DestinationFolderIncorrect);
 
                 Sage.Logging.LogEntry le = new Sage.Logging.LogEntry();
                 le.LogType = Sage.Logging.LogType.Diagnostic;
@@ -284,6 +286,8 @@ namespace Sage.CRE.PJMoveJobsForms
             }
             else
             {
+                this._preprocessingErrorText.Text = this._errorText;
+                this._preprocessingErrorTitle.Text = this._errorTitle;
                 // Both panels share the same location, so the error panel is brought to front and
                 // the wait panel hidden to keep them from overlapping.
                 this._preprocessingErrorPanel.BringToFront();

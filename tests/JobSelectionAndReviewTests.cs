@@ -111,14 +111,17 @@ namespace PJMoveJobs.Tests
             });
         }
 
-        [Fact]
-        public void NoJobsShowTheMessageAndOnlyCancelLeaves()
+        [Theory]
+        [InlineData("DELETE FROM PJ_Job", "There are no jobs in the source data folder to move.")]
+        [InlineData("DROP TABLE PJ_Job", "no such table: PJ_Job")]
+        public void NoJobsOrAFailedQueryShowTheMessageAndOnlyCancelLeaves(string sql, string message)
         {
             Move move = new Move();
-            Move.Sql(Path.Combine(move.Source, "master.PJM"), "DELETE FROM PJ_Job");
+            Move.Sql(Path.Combine(move.Source, "master.PJM"), sql);
             WithLoadedPage(move, (page, grid) =>
             {
                 Assert.True(Ui.Field<TextBox>(page, "_noJobsTextBox").Visible);
+                Assert.Contains(message, Ui.Field<TextBox>(page, "_noJobsTextBox").Text);
                 Assert.False(grid.Visible);
                 Assert.False(page.OnElementDeactivate(ElementDeactivationDirection.Advance));
                 Assert.False(page.OnElementDeactivate(ElementDeactivationDirection.BackButton));

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Sage.CRE.PJMoveJobsForms;
+using Sage.Data.CRE;
 using Sage.Messaging;
 using Sage.Windows.Forms;
 using Sage.Windows.Forms.CRE;
@@ -29,6 +30,7 @@ namespace PJMoveJobs.Tests
             public readonly Board Board = new Board();
             public List<string> Boxes;
             public string WizardTitle;
+            public Exception Thrown;
         }
 
         /// <summary>Launches as the host does; the driver acts on the open wizard at each tick.</summary>
@@ -62,7 +64,7 @@ namespace PJMoveJobs.Tests
                     launcher.SetMessageBoard(launch.Board);
                     launcher.SetTaskClosingMessageId("TaskClosing");
                     launcher.SetParentWindow(IntPtr.Zero);
-                    launcher.LaunchMoveJobsWizard();
+                    launch.Thrown = Record.Exception(() => launcher.LaunchMoveJobsWizard());
                     launch.Boxes = boxes.Shown;
                 }
                 timer.Dispose();
@@ -81,8 +83,19 @@ namespace PJMoveJobs.Tests
             Launch launch = Run(new Move(), wizard => WizardButton(wizard, "cancelButton").PerformClick());
 
             Assert.Equal("Move Jobs", launch.WizardTitle);
+            Assert.Null(launch.Thrown);
             Assert.Empty(launch.Boxes);
             Assert.Equal(new[] { "<MessageType Id=\"TaskClosing\" />" }, launch.Board.Posted);
+        }
+
+        [Fact]
+        public void AnExceptionInTheWizardStillPostsTheTaskClosingMessageAndSetsTheFlagBack()
+        {
+            Launch launch = Run(new Move(), wizard => { wizard.Close(); throw new InvalidOperationException("A page failed."); });
+
+            Assert.Equal("A page failed.", launch.Thrown.Message);
+            Assert.Single(launch.Board.Posted);
+            Assert.True(Ui.Field<Dictionary<string, bool>>(CRESessionFactory.GetCRESession().CompanyDataFolderConnection, "_flags")["rls"]);
         }
 
         [Fact]

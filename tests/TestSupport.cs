@@ -105,10 +105,12 @@ namespace PJMoveJobs.Tests
 
         /// <summary>
         /// One UI thread with a Windows Forms context serves every test, as the host's UI thread
-        /// serves the wizard (Mono marshals worker completions to the first such thread).
+        /// serves the wizard (Mono marshals worker completions to the first such thread). A
+        /// control's window used from another thread throws, as under a .NET debugger.
         /// </summary>
         static Ui()
         {
+            Control.CheckForIllegalCrossThreadCalls = true;
             Thread thread = new Thread(() =>
             {
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
@@ -156,15 +158,18 @@ namespace PJMoveJobs.Tests
             return true;
         }
 
-        /// <summary>Shows a page in a form as the wizard shows it: grids get their handles first.</summary>
+        /// <summary>
+        /// Shows a page in a form with every control's handle made first: the wizard makes its
+        /// grids' handles up front, and a hidden control that was shown before keeps its handle.
+        /// </summary>
         public static Form Show(UIElementsBase page)
         {
             Form form = new Form { ClientSize = new System.Drawing.Size(792, 510) };
             page.Dock = DockStyle.Fill;
             form.Controls.Add(page);
-            foreach (DataGridView grid in Controls(page).OfType<DataGridView>())
+            foreach (Control control in Controls(page))
             {
-                IntPtr handle = grid.Handle;
+                IntPtr handle = control.Handle;
             }
             form.Show();
             page.OnOneTimePreActivate();
