@@ -276,7 +276,7 @@ namespace Sage.CRE.PJMoveJobsForms
         }
 
         #region Events
-        private void jobSelectionDataGridCellClicked(object sender, DataGridViewCellMouseEventArgs e)
+        private void jobSelectionDataGridColumnHeaderClicked(object sender, DataGridViewCellMouseEventArgs e)
         {
             // since there is only one cell in the header, we simply check that the header is clicked; we are not looking for a particular cell value
             if ((-1 == e.RowIndex) && (e.ColumnIndex == _jobSelectionDataGrid.Columns[_moveColumnName].Index))
@@ -478,7 +478,7 @@ namespace Sage.CRE.PJMoveJobsForms
             // Check to see if there were jobs in the table
             if (!_jobsExist)
             {
-                // There aren't any jobs, so only leaving import/export is allowed
+                // There aren't any jobs, so only Cancel leaves the page
                 if (ElementDeactivationDirection.BackButton == eDirection || ElementDeactivationDirection.Advance == eDirection)
                 {
                     return false; // Stay put
@@ -497,7 +497,7 @@ namespace Sage.CRE.PJMoveJobsForms
                 if (WorkingSetReference().Contains("IMoveData"))
                 {
                     // Find out what jobs they decided to move, and save that in our PJJobsMoveData class
-                    PJJobsMoveData _moveData = (PJJobsMoveData)WorkingSetReference().GetValue("IMoveData");
+                    PJJobsMoveData moveData = (PJJobsMoveData)WorkingSetReference().GetValue("IMoveData");
                     
                     // Loop through the data table and pick out (delete) all unselected rows
                     DataTable tempTable = ((DataTable)((BindingSource)_jobSelectionDataGrid.DataSource).DataSource).Copy();
@@ -529,7 +529,7 @@ namespace Sage.CRE.PJMoveJobsForms
                     }
                     else
                     {
-                        _moveData.SelectedJobs = tempTable;
+                        moveData.SelectedJobs = tempTable;
                     }
                 }
             }
@@ -593,7 +593,7 @@ namespace Sage.CRE.PJMoveJobsForms
             this._jobSelectionDataGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this._jobSelectionDataGrid.Size = new System.Drawing.Size(704, 290);
             this._jobSelectionDataGrid.TabIndex = 0;
-            this._jobSelectionDataGrid.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.jobSelectionDataGridCellClicked);
+            this._jobSelectionDataGrid.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.jobSelectionDataGridColumnHeaderClicked);
             // 
             // _selectLabel
             // 

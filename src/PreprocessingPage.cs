@@ -54,15 +54,15 @@ namespace Sage.CRE.PJMoveJobsForms
 
             // The three strings go to the wait control in this order: progress text, progress
             // image, wait message.
-            Sage.CRE.PJMoveJobsBusiness.StringRetriever peStringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
+            Sage.CRE.PJMoveJobsBusiness.StringRetriever stringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
             string[] controlStrings = new string[] 
             {
-                peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_ProgressString),
-                peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_progressImageString),
-                peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_WaitMessage)          
+                stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_ProgressString),
+                stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_progressImageString),
+                stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_WaitMessage)          
             };
             this._waitProgressControl.ControlText = controlStrings;
-            this.Description = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_Description);
+            this.Description = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_Description);
         }
 
         #region Component Designer generated code
@@ -197,28 +197,28 @@ namespace Sage.CRE.PJMoveJobsForms
             catch (Sage.CRE.PJMoveJobsBusiness.MoveJobsCustomFieldsException)
             {
                 _preprocessingOK = false;
-                Sage.CRE.PJMoveJobsBusiness.StringRetriever peStringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
+                Sage.CRE.PJMoveJobsBusiness.StringRetriever stringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
 
-                this._errorText = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomFieldExceptionMsg);
-                this._errorTitle = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomFieldExceptionTitle);
+                this._errorText = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomFieldExceptionMsg);
+                this._errorTitle = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomFieldExceptionTitle);
             }   
             catch (Sage.CRE.PJMoveJobsBusiness.MoveJobsCustomLogsException)
             {
                 _preprocessingOK = false;
-                Sage.CRE.PJMoveJobsBusiness.StringRetriever peStringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
+                Sage.CRE.PJMoveJobsBusiness.StringRetriever stringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
 
-                this._errorText = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomLogExceptionMsg);
-                this._errorTitle = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomLogExceptionTitle);
+                this._errorText = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomLogExceptionMsg);
+                this._errorTitle = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_CustomLogExceptionTitle);
             }
             catch (Sage.CRE.PJMoveJobsBusiness.MoveJobsPJFilesAccessibilityException fileEx)
             {
                 _preprocessingOK = false;
-                Sage.CRE.PJMoveJobsBusiness.StringRetriever peStringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
+                Sage.CRE.PJMoveJobsBusiness.StringRetriever stringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
 
                 // The exception message is the base text; a non-empty "PreProcessingPageAddition"
                 // entry is appended to it with no separator.
                 this._errorText = fileEx.Message;
-                this._errorTitle = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.Notify_PJFilesAccessbility_Title);
+                this._errorTitle = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.Notify_PJFilesAccessbility_Title);
 
                 if (null != fileEx.Data)
                 {
@@ -241,8 +241,8 @@ namespace Sage.CRE.PJMoveJobsForms
                             Sage.Logging.LogEntry le = new Sage.Logging.LogEntry();
                             le.LogType = Sage.Logging.LogType.Diagnostic;
                             le.Severity = Sage.Logging.LogSeverity.Error;
-                            le.Task = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.AddInTitle);
-                            le.Message = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.MoveJobsFormLogErrorParsing);
+                            le.Task = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.AddInTitle);
+                            le.Message = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.MoveJobsFormLogErrorParsing);
                             le.Details = fileEx.ToString();
                             le.Create();
                         }
@@ -252,16 +252,16 @@ namespace Sage.CRE.PJMoveJobsForms
             catch (Exception ex)
             {
                 _preprocessingOK = false;
-                Sage.CRE.PJMoveJobsBusiness.StringRetriever peStringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
+                Sage.CRE.PJMoveJobsBusiness.StringRetriever stringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
 
-                this._errorText = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_DestinationFolderIncorrectMsg);
-                this._errorTitle = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_DestinationFolderIncorrect);
+                this._errorText = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_DestinationFolderIncorrectMsg);
+                this._errorTitle = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.PreProcessing_DestinationFolderIncorrect);
 
                 Sage.Logging.LogEntry le = new Sage.Logging.LogEntry();
                 le.LogType = Sage.Logging.LogType.Diagnostic;
                 le.Severity = Sage.Logging.LogSeverity.Error;
-                le.Task = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.AddInTitle);
-                le.Message = peStringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.MoveJobsFormLogErrorParsing);
+                le.Task = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.AddInTitle);
+                le.Message = stringRetriever.GetString(Sage.CRE.PJMoveJobsBusiness.StringRetriever.ResourceName.MoveJobsFormLogErrorParsing);
                 le.Details = ex.ToString();
                 le.Create();
 

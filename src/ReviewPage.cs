@@ -37,7 +37,7 @@ namespace Sage.CRE.PJMoveJobsForms
         /// </summary>
         public System.Data.DataView CriteriaSummaryGridData(out string gridLabel, out NameValueCollection columns)
         {
-            StringRetriever m = new StringRetriever();
+            StringRetriever stringRetriever = new StringRetriever();
 
             gridLabel = "";
             columns = null;
@@ -46,12 +46,12 @@ namespace Sage.CRE.PJMoveJobsForms
 
             string statusColName = "TMP_STATUS_COLUMN";
 
-            columns.Add("JNUM"                                  , m.GetString(StringRetriever.ResourceName.resProjectJobNumberLabel));
-            columns.Add("JDESC"                                 , m.GetString(StringRetriever.ResourceName.resReviewPageDescriptionLabel));
-            columns.Add(statusColName                           , m.GetString(StringRetriever.ResourceName.resReviewPageStatusLabel));
-            columns.Add("JTYPE"                                 , m.GetString(StringRetriever.ResourceName.resReviewPageTypeLabel));
-            columns.Add("JACTSDT"                               , m.GetString(StringRetriever.ResourceName.resReviewPageActualStartDateLabel));
-            columns.Add("JACTCDT"                               , m.GetString(StringRetriever.ResourceName.resReviewPageActualEndDateLabel));
+            columns.Add("JNUM"                                  , stringRetriever.GetString(StringRetriever.ResourceName.resProjectJobNumberLabel));
+            columns.Add("JDESC"                                 , stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageDescriptionLabel));
+            columns.Add(statusColName                           , stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageStatusLabel));
+            columns.Add("JTYPE"                                 , stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageTypeLabel));
+            columns.Add("JACTSDT"                               , stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageActualStartDateLabel));
+            columns.Add("JACTCDT"                               , stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageActualEndDateLabel));
             
             // Works on a copy, so the added column and the status texts never touch the shared
             // selected jobs table.
@@ -65,13 +65,13 @@ namespace Sage.CRE.PJMoveJobsForms
                 switch ((JobStatus)(short)row["JSTATUS"])
                 {
                     case JobStatus.Actual:
-                        row[statusColName] = m.GetString(StringRetriever.ResourceName.resReviewPageStatusActual);
+                        row[statusColName] = stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageStatusActual);
                         break;
                     case JobStatus.Close:
-                        row[statusColName] = m.GetString(StringRetriever.ResourceName.resReviewPageStatusClosed);
+                        row[statusColName] = stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageStatusClosed);
                         break;
                     case JobStatus.PO_Link:
-                        row[statusColName] = m.GetString(StringRetriever.ResourceName.resReviewPageStatusPOLink);
+                        row[statusColName] = stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageStatusPOLink);
                         break;
                     default:
                         row[statusColName] = string.Empty;
@@ -130,10 +130,10 @@ namespace Sage.CRE.PJMoveJobsForms
         /// </summary>
         public bool Validate(object workingSetObject)
         {       
-            StringRetriever m = new StringRetriever();
+            StringRetriever stringRetriever = new StringRetriever();
 
-            DialogResult res = MessageBox.Show(m.GetString(StringRetriever.ResourceName.resReviewPageWarnMessage),                 
-                                                m.GetString(StringRetriever.ResourceName.resReviewPageWarnTitle), 
+            DialogResult res = MessageBox.Show(stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageWarnMessage),                 
+                                                stringRetriever.GetString(StringRetriever.ResourceName.resReviewPageWarnTitle), 
                                                 MessageBoxButtons.YesNo, 
                                                 MessageBoxIcon.None, 
                                                 MessageBoxDefaultButton.Button2);
