@@ -52,7 +52,7 @@ namespace Sage.CRE.PJMoveJobsForms
             // The working set must already hold a PJJobsMoveData under "IMoveData"; the cast
             // throws if the value is of another type.
             PJJobsMoveData pjMoveData = (PJJobsMoveData)ws.GetValue("IMoveData");
-            Sage.CRE.PJMoveJobsBusiness.StringRetriever stringRetriever = new Sage.CRE.PJMoveJobsBusiness.StringRetriever();
+            StringRetriever stringRetriever = new StringRetriever();
             // Cleared on every activation so a warning from an earlier destination does not
             // linger.
             ABWarningText.Text = string.Empty;
@@ -60,8 +60,8 @@ namespace Sage.CRE.PJMoveJobsForms
             //warn when the AB movement file exists in the destination
             if (Utilities.GetSourceFolderType(this.WorkingSetReference()) == Utilities.FolderType.AccpacData && Utilities.ABM_ExistInDestination(pjMoveData))
             {
-                ABWarningText.Text = String.Format(stringRetriever.GetString(StringRetriever.ResourceName.StartingPage_AB_Check_Warning_Text));
-                ABWarningTextTitle.Text = String.Format(stringRetriever.GetString(StringRetriever.ResourceName.StartingPage_AB_Check_Warning_Text_Title));
+                ABWarningText.Text = stringRetriever.GetString(StringRetriever.ResourceName.StartingPage_AB_Check_Warning_Text);
+                ABWarningTextTitle.Text = stringRetriever.GetString(StringRetriever.ResourceName.StartingPage_AB_Check_Warning_Text_Title);
             }
 
             // When the control file exists, both fields show the destination's own values and are

@@ -415,20 +415,20 @@ namespace Sage.CRE.PJMoveJobsForms
 
                 if( sourceFolderType == Utilities.FolderType.Standalone )
                 {
-                    probs = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement27 ) );
+                    probs = sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement27 );
 
-                    cause = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement29 ) );
+                    cause = sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement29 );
 
-                    solution = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement30 ) );
+                    solution = sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement30 );
                     
                 }
                 else
                 {
-                    probs = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement28 ) );
+                    probs = sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement28 );
 
-                    cause = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement30 ) );
+                    cause = sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement30 );
 
-                    solution = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement29 ) );
+                    solution = sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement29 );
 
                 }
 
@@ -452,11 +452,11 @@ namespace Sage.CRE.PJMoveJobsForms
                 // not change the outcome; section validation has already failed.
                 if( ApplicationAccessor.IsApplicationInstalled( "CN" ) )
                 {
-                    section1 = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement25 ) );
+                    section1 = sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement25 );
                 }
                 else
                 {
-                    section1 = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement26 ) );
+                    section1 = sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement26 );
                 }
 
                 string problems = string.Format( sRet.GetString( StringRetriever.ResourceName.DestinationPageUIElement23 ),
@@ -502,7 +502,6 @@ namespace Sage.CRE.PJMoveJobsForms
         /// </summary>
         private void DisplayError( string message, string msgBoxTitle )
         {
-            StringRetriever sRet = new StringRetriever();
             MessageBox.Show( this,
                             message,
                             msgBoxTitle,

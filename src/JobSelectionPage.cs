@@ -271,8 +271,7 @@ namespace Sage.CRE.PJMoveJobsForms
             CommandProvider cp = new CommandProvider();
 
             // Runs on the worker thread, and its result is read in LoadDataThreadFinished.
-            DataTable tempTable = da.GetDataTable(cp.Command("PJ_Job")); // This line can take a while if there are lots of jobs
-            e.Result = tempTable;
+            e.Result = da.GetDataTable(cp.Command("PJ_Job")); // This line can take a while if there are lots of jobs
         }
 
         #region Events
@@ -299,7 +298,7 @@ namespace Sage.CRE.PJMoveJobsForms
                     // Record each row's position after the checkbox sort. Ordering by this hidden
                     // number keeps the grouping in place while the user keeps ticking boxes,
                     // because the number no longer changes when a checkbox value does.
-                    _jobSelectionDataGrid.Rows[checkBoxRow.Index].Cells[_hiddenOrderedIndexName].Value = checkBoxRow.Index;
+                    checkBoxRow.Cells[_hiddenOrderedIndexName].Value = checkBoxRow.Index;
                 }
                 ((DataTable)((BindingSource)_jobSelectionDataGrid.DataSource).DataSource).AcceptChanges();
                 // Sort them by the stored index
@@ -323,7 +322,7 @@ namespace Sage.CRE.PJMoveJobsForms
 
             foreach (DataGridViewRow gridRow in _jobSelectionDataGrid.Rows)
             {
-                _jobSelectionDataGrid.Rows[gridRow.Index].Cells[_moveColumnName].Value = false;
+                gridRow.Cells[_moveColumnName].Value = false;
             }
             ((DataTable)((BindingSource)_jobSelectionDataGrid.DataSource).DataSource).AcceptChanges();
 
@@ -340,7 +339,7 @@ namespace Sage.CRE.PJMoveJobsForms
 
             foreach (DataGridViewRow gridRow in _jobSelectionDataGrid.Rows)
             {
-                _jobSelectionDataGrid.Rows[gridRow.Index].Cells[_moveColumnName].Value = true;
+                gridRow.Cells[_moveColumnName].Value = true;
             }
             ((DataTable)((BindingSource)_jobSelectionDataGrid.DataSource).DataSource).AcceptChanges();
 
@@ -360,13 +359,13 @@ namespace Sage.CRE.PJMoveJobsForms
                 // Closed rows are found by comparing the displayed status name with the same
                 // resource string written at load. Both sides must therefore come from
                 // ClosedStatusCell.
-                if (((string)_jobSelectionDataGrid.Rows[gridRow.Index].Cells[_jobStatusNameColumn].Value).Equals(sr.GetString(StringRetriever.ResourceName.ClosedStatusCell)))
+                if (((string)gridRow.Cells[_jobStatusNameColumn].Value).Equals(sr.GetString(StringRetriever.ResourceName.ClosedStatusCell)))
                 {
-                    _jobSelectionDataGrid.Rows[gridRow.Index].Cells[_moveColumnName].Value = true;
+                    gridRow.Cells[_moveColumnName].Value = true;
                 }
                 else
                 {
-                    _jobSelectionDataGrid.Rows[gridRow.Index].Cells[_moveColumnName].Value = false;
+                    gridRow.Cells[_moveColumnName].Value = false;
                 }
             }
 

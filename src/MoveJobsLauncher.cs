@@ -69,8 +69,7 @@ namespace Sage.CRE.PJMoveJobsForms
 
                     archiveWizard.SetClientSize(792, 510);
                     archiveWizard.SetMinimumSize(792, 510);
-					String starterString = Application.ExecutablePath;
-					archiveWizard.SetIconWithIndex(starterString, 0);
+					archiveWizard.SetIconWithIndex(Application.ExecutablePath, 0);
 
                     ((Sage.ApplicationServices.UI.ITSModalDialog)archiveWizard).ShowDialog(_parentWindowHandle);
                 }

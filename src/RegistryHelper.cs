@@ -18,9 +18,7 @@ namespace Sage.CRE.PJMoveJobsForms
         {
             get
             {
-                string folderPath = ReadValue(_sSourceDataFolderPathKey);
-
-                return folderPath;
+                return ReadValue(_sSourceDataFolderPathKey);
             }
             set
             {
@@ -32,9 +30,7 @@ namespace Sage.CRE.PJMoveJobsForms
         {
             get
             {
-                string folderPath = ReadValue(_sDestinationDataFolderPathKey);
-
-                return folderPath;
+                return ReadValue(_sDestinationDataFolderPathKey);
             }
             set
             {
@@ -50,9 +46,7 @@ namespace Sage.CRE.PJMoveJobsForms
         {
             get
             {
-                string folderPath = ReadValue(_sLogFolderPathKey);
-
-                return folderPath;
+                return ReadValue(_sLogFolderPathKey);
             }
             set
             {

@@ -26,8 +26,7 @@ namespace Sage.CRE.PJMoveJobsForms
         {
             get
             {
-                string description = null;
-                return description;
+                return null;
             }
         }
 
@@ -40,7 +39,6 @@ namespace Sage.CRE.PJMoveJobsForms
             StringRetriever stringRetriever = new StringRetriever();
 
             gridLabel = "";
-            columns = null;
 
             columns = new NameValueCollection(6);
 
@@ -83,9 +81,7 @@ namespace Sage.CRE.PJMoveJobsForms
             // pending.
             tempSummaryGridTable.AcceptChanges();
 
-            DataView reviewPageView = new DataView(tempSummaryGridTable);     
-       
-            return reviewPageView;
+            return new DataView(tempSummaryGridTable);
         }
 
         public string DataType
