@@ -230,13 +230,13 @@ namespace Sage.CRE.PJMoveJobsForms
                 // Set the job status name and own comparable class
                 switch ((short)_jobSelectionDataGrid.Rows[i].Cells["JSTATUS"].Value)
                 {
-                    case 1: // Active
+                    case (short)JobStatus.Actual:
                         _jobSelectionDataGrid.Rows[i].Cells[_jobStatusNameColumn].Value = sr.GetString(StringRetriever.ResourceName.ActiveStatusCell);
                         break;
                     case 2: // Future
                         _jobSelectionDataGrid.Rows[i].Cells[_jobStatusNameColumn].Value = sr.GetString(StringRetriever.ResourceName.FutureStatusCell);
                         break;
-                    case 3: // Closed
+                    case (short)JobStatus.Close:
                         _jobSelectionDataGrid.Rows[i].Cells[_jobStatusNameColumn].Value = sr.GetString(StringRetriever.ResourceName.ClosedStatusCell);
                         break;
                     // Unknown status codes get an empty name, so the Closed link never ticks them.
